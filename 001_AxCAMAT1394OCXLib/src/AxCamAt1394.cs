@@ -8,6 +8,210 @@ namespace AxCAMAT1394OCXLib {
     
     public partial class AxCamAt1394 : AxHost {
         
+        [DispId(48)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public virtual bool IidcBrightnessAvailable {
+            get {
+                if ((this.ocx == null)) {
+                    throw new AxHost.InvalidActiveXStateException("IidcBrightnessAvailable", AxHost.ActiveXInvokeKind.PropertyGet);
+                }
+                return this.ocx.IidcBrightnessAvailable;
+            }
+            set {
+                if ((this.ocx == null)) {
+                    throw new AxHost.InvalidActiveXStateException("IidcBrightnessAvailable", AxHost.ActiveXInvokeKind.PropertySet);
+                }
+                this.ocx.IidcBrightnessAvailable = value;
+            }
+        }
+        
+        [DispId(52)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public virtual int IidcBrightnessRangeMin {
+            get {
+                if ((this.ocx == null)) {
+                    throw new AxHost.InvalidActiveXStateException("IidcBrightnessRangeMin", AxHost.ActiveXInvokeKind.PropertyGet);
+                }
+                return this.ocx.IidcBrightnessRangeMin;
+            }
+            set {
+                if ((this.ocx == null)) {
+                    throw new AxHost.InvalidActiveXStateException("IidcBrightnessRangeMin", AxHost.ActiveXInvokeKind.PropertySet);
+                }
+                this.ocx.IidcBrightnessRangeMin = value;
+            }
+        }
+        
+        [DispId(53)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public virtual int IidcBrightnessRangeMax {
+            get {
+                if ((this.ocx == null)) {
+                    throw new AxHost.InvalidActiveXStateException("IidcBrightnessRangeMax", AxHost.ActiveXInvokeKind.PropertyGet);
+                }
+                return this.ocx.IidcBrightnessRangeMax;
+            }
+            set {
+                if ((this.ocx == null)) {
+                    throw new AxHost.InvalidActiveXStateException("IidcBrightnessRangeMax", AxHost.ActiveXInvokeKind.PropertySet);
+                }
+                this.ocx.IidcBrightnessRangeMax = value;
+            }
+        }
+        
+        [DispId(55)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public virtual bool IidcBrightnessAuto {
+            get {
+                if ((this.ocx == null)) {
+                    throw new AxHost.InvalidActiveXStateException("IidcBrightnessAuto", AxHost.ActiveXInvokeKind.PropertyGet);
+                }
+                return this.ocx.IidcBrightnessAuto;
+            }
+            set {
+                if ((this.ocx == null)) {
+                    throw new AxHost.InvalidActiveXStateException("IidcBrightnessAuto", AxHost.ActiveXInvokeKind.PropertySet);
+                }
+                this.ocx.IidcBrightnessAuto = value;
+            }
+        }
+        
+        [DispId(57)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public virtual int IidcBrightnessValue {
+            get {
+                if ((this.ocx == null)) {
+                    throw new AxHost.InvalidActiveXStateException("IidcBrightnessValue", AxHost.ActiveXInvokeKind.PropertyGet);
+                }
+                return this.ocx.IidcBrightnessValue;
+            }
+            set {
+                if ((this.ocx == null)) {
+                    throw new AxHost.InvalidActiveXStateException("IidcBrightnessValue", AxHost.ActiveXInvokeKind.PropertySet);
+                }
+                this.ocx.IidcBrightnessValue = value;
+            }
+        }
+        
+        [DispId(58)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public virtual bool IidcAutoExposureAvailable {
+            get {
+                if ((this.ocx == null)) {
+                    throw new AxHost.InvalidActiveXStateException("IidcAutoExposureAvailable", AxHost.ActiveXInvokeKind.PropertyGet);
+                }
+                return this.ocx.IidcAutoExposureAvailable;
+            }
+            set {
+                if ((this.ocx == null)) {
+                    throw new AxHost.InvalidActiveXStateException("IidcAutoExposureAvailable", AxHost.ActiveXInvokeKind.PropertySet);
+                }
+                this.ocx.IidcAutoExposureAvailable = value;
+            }
+        }
+        
+        [DispId(62)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public virtual int IidcAutoExposureRangeMin {
+            get {
+                if ((this.ocx == null)) {
+                    throw new AxHost.InvalidActiveXStateException("IidcAutoExposureRangeMin", AxHost.ActiveXInvokeKind.PropertyGet);
+                }
+                return this.ocx.IidcAutoExposureRangeMin;
+            }
+            set {
+                if ((this.ocx == null)) {
+                    throw new AxHost.InvalidActiveXStateException("IidcAutoExposureRangeMin", AxHost.ActiveXInvokeKind.PropertySet);
+                }
+                this.ocx.IidcAutoExposureRangeMin = value;
+            }
+        }
+        
+        [DispId(63)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public virtual int IidcAutoExposureRangeMax {
+            get {
+                if ((this.ocx == null)) {
+                    throw new AxHost.InvalidActiveXStateException("IidcAutoExposureRangeMax", AxHost.ActiveXInvokeKind.PropertyGet);
+                }
+                return this.ocx.IidcAutoExposureRangeMax;
+            }
+            set {
+                if ((this.ocx == null)) {
+                    throw new AxHost.InvalidActiveXStateException("IidcAutoExposureRangeMax", AxHost.ActiveXInvokeKind.PropertySet);
+                }
+                this.ocx.IidcAutoExposureRangeMax = value;
+            }
+        }
+        
+        [DispId(65)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public virtual bool IidcAutoExposureAuto {
+            get {
+                if ((this.ocx == null)) {
+                    throw new AxHost.InvalidActiveXStateException("IidcAutoExposureAuto", AxHost.ActiveXInvokeKind.PropertyGet);
+                }
+                return this.ocx.IidcAutoExposureAuto;
+            }
+            set {
+                if ((this.ocx == null)) {
+                    throw new AxHost.InvalidActiveXStateException("IidcAutoExposureAuto", AxHost.ActiveXInvokeKind.PropertySet);
+                }
+                this.ocx.IidcAutoExposureAuto = value;
+            }
+        }
+        
+        [DispId(67)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public virtual int IidcAutoExposureValue {
+            get {
+                if ((this.ocx == null)) {
+                    throw new AxHost.InvalidActiveXStateException("IidcAutoExposureValue", AxHost.ActiveXInvokeKind.PropertyGet);
+                }
+                return this.ocx.IidcAutoExposureValue;
+            }
+            set {
+                if ((this.ocx == null)) {
+                    throw new AxHost.InvalidActiveXStateException("IidcAutoExposureValue", AxHost.ActiveXInvokeKind.PropertySet);
+                }
+                this.ocx.IidcAutoExposureValue = value;
+            }
+        }
+        
+        [DispId(68)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public virtual bool IidcSharpnessAvailable {
+            get {
+                if ((this.ocx == null)) {
+                    throw new AxHost.InvalidActiveXStateException("IidcSharpnessAvailable", AxHost.ActiveXInvokeKind.PropertyGet);
+                }
+                return this.ocx.IidcSharpnessAvailable;
+            }
+            set {
+                if ((this.ocx == null)) {
+                    throw new AxHost.InvalidActiveXStateException("IidcSharpnessAvailable", AxHost.ActiveXInvokeKind.PropertySet);
+                }
+                this.ocx.IidcSharpnessAvailable = value;
+            }
+        }
+        
+        [DispId(72)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public virtual int IidcSharpnessRangeMin {
+            get {
+                if ((this.ocx == null)) {
+                    throw new AxHost.InvalidActiveXStateException("IidcSharpnessRangeMin", AxHost.ActiveXInvokeKind.PropertyGet);
+                }
+                return this.ocx.IidcSharpnessRangeMin;
+            }
+            set {
+                if ((this.ocx == null)) {
+                    throw new AxHost.InvalidActiveXStateException("IidcSharpnessRangeMin", AxHost.ActiveXInvokeKind.PropertySet);
+                }
+                this.ocx.IidcSharpnessRangeMin = value;
+            }
+        }
+        
         /// <summary>
         /// DispId values must match the dispatch IDs the ActiveX control publishes. Renumbering one
         /// sends the call to a different member, or fails at run time, with no compile error.
@@ -44,8 +248,8 @@ namespace AxCAMAT1394OCXLib {
         }
 
         /// <summary>
-        /// DispIds in this class run without gaps from 73 to 108, in the order sharpness, white
-        /// balance, hue, saturation. New members must take IDs the control actually defines, not
+        /// DispIds in this class run from 48 to 108, in the order brightness, auto exposure,
+        /// sharpness, white balance, hue, saturation. New members must take IDs the control actually defines, not
         /// simply the next free number.
         /// </summary>
         [DispId(74)]

@@ -204,10 +204,45 @@ namespace CAMAT1394OCXLib
 			this.m_ConnectionPointContainer = (IConnectionPointContainer)RCWparam;
 		}
 
+		~_DCamAt1394Events_EventProvider()
+		{
+			this.Cleanup();
+		}
+
+		private void Cleanup()
+		{
+			Monitor.Enter(this);
+			try
+			{
+				if (this.m_ConnectionPoint != null)
+				{
+					// Every sink still advised is detached before the connection point is released.
+					foreach (_DCamAt1394Events_SinkHelper helper in this.m_aEventSinkHelpers)
+					{
+						this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+					}
+					Marshal.ReleaseComObject(this.m_ConnectionPoint);
+					this.m_ConnectionPoint = null;
+					this.m_aEventSinkHelpers = null;
+				}
+			}
+			catch (Exception)
+			{
+			}
+			finally
+			{
+				Monitor.Exit(this);
+			}
+		}
+
 		public void Dispose()
 		{
-			this.Finalize();
+			this.Cleanup();
 			GC.SuppressFinalize(this);
 		}
+
+		private IConnectionPointContainer m_ConnectionPointContainer;
+		private IConnectionPoint m_ConnectionPoint;
+		private ArrayList m_aEventSinkHelpers;
 	}
 }

@@ -201,6 +201,274 @@ namespace CAMAT1394OCXLib {
 	[InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
 	[TypeLibType(TypeLibTypeFlags.FHidden | TypeLibTypeFlags.FDispatchable)]
 	public interface _DCamAt1394 {
+		[DispId(1)]
+		InputPreviewModeType PreviewMode { get; set; }
+		[DispId(2)]
+		bool InputPreviewVideo { get; set; }
+		[DispId(3)]
+		bool InputPreviewAudio { get; set; }
+		[DispId(4)]
+		int InputVideoWidth { get; set; }
+		[DispId(5)]
+		int InputVideoHeight { get; set; }
+		[DispId(6)]
+		short InputAudioLevelL { get; set; }
+		[DispId(7)]
+		short InputAudioLevelR { get; set; }
+		[DispId(8)]
+		DvcrStatusType DvcrStatus { get; set; }
+		[DispId(9)]
+		int DvcrPosTC { get; set; }
+		[DispId(10)]
+		string DvcrPosTCString { [return: MarshalAs(UnmanagedType.BStr)] get; [param: MarshalAs(UnmanagedType.BStr)] set; }
+		[DispId(11)]
+		MpgEncStatusType MpgEncStatus { get; set; }
+		[DispId(12)]
+		int MpgEncStoredFramesCount { get; set; }
+		[DispId(13)]
+		int DroppedFramesCount { get; set; }
+		[DispId(14)]
+		MpgEncStreamFormatType MpgEncStreamFormat { get; set; }
+		[DispId(15)]
+		int MpgEncPackSize { get; set; }
+		[DispId(16)]
+		string MpgEncVideoOutputFileName { [return: MarshalAs(UnmanagedType.BStr)] get; [param: MarshalAs(UnmanagedType.BStr)] set; }
+		[DispId(17)]
+		int MpgEncVideoBitrate { get; set; }
+		[DispId(18)]
+		bool MpgEncAddSeqEndCode { get; set; }
+		[DispId(19)]
+		bool MpgEncTopFieldFirst { get; set; }
+		[DispId(20)]
+		bool MpgEncProgressiveFrame { get; set; }
+		[DispId(21)]
+		bool MpgEncLinearQScale { get; set; }
+		[DispId(22)]
+		bool MpgEncZigZagScan { get; set; }
+		[DispId(23)]
+		bool MpgEncFastEncode { get; set; }
+		[DispId(24)]
+		MpgEncAspectType MpgEncAspectMode { get; set; }
+		[DispId(25)]
+		MpgEncIntraDcType MpgEncIntraDCPred { get; set; }
+		[DispId(26)]
+		int MpgEncGOPTimecode { get; set; }
+		[DispId(27)]
+		string MpgEncGOPTimecodeString { [return: MarshalAs(UnmanagedType.BStr)] get; [param: MarshalAs(UnmanagedType.BStr)] set; }
+		[DispId(28)]
+		bool MpgEncGOPTimecodeDropFrame { get; set; }
+		[DispId(29)]
+		bool MpgEncAudioOutput { get; set; }
+		[DispId(30)]
+		string MpgEncAudioOutputFileName { [return: MarshalAs(UnmanagedType.BStr)] get; [param: MarshalAs(UnmanagedType.BStr)] set; }
+		[DispId(31)]
+		MpgEncAudioFormatType MpgEncAudioFormat { get; set; }
+		[DispId(32)]
+		MpgEncMpeg1AudioBitrateType MpgEncMpeg1AudioBitrate { get; set; }
+		[DispId(33)]
+		MpgEncAudioModeType MpgEncAudioMode { get; set; }
+		[DispId(34)]
+		MpgEncAudioSampleType MpgEncAudioSamplesPerSec { get; set; }
+		[DispId(35)]
+		bool MpgEncMpeg1AudioCRC { get; set; }
+		[DispId(36)]
+		DvResolutionType DvcrPreviewResolution { get; set; }
+		[DispId(48)]
+		bool IidcBrightnessAvailable { get; set; }
+		[DispId(52)]
+		int IidcBrightnessRangeMin { get; set; }
+		[DispId(53)]
+		int IidcBrightnessRangeMax { get; set; }
+		[DispId(55)]
+		bool IidcBrightnessAuto { get; set; }
+		[DispId(57)]
+		int IidcBrightnessValue { get; set; }
+		[DispId(58)]
+		bool IidcAutoExposureAvailable { get; set; }
+		[DispId(62)]
+		int IidcAutoExposureRangeMin { get; set; }
+		[DispId(63)]
+		int IidcAutoExposureRangeMax { get; set; }
+		[DispId(65)]
+		bool IidcAutoExposureAuto { get; set; }
+		[DispId(67)]
+		int IidcAutoExposureValue { get; set; }
+		[DispId(68)]
+		bool IidcSharpnessAvailable { get; set; }
+		[DispId(72)]
+		int IidcSharpnessRangeMin { get; set; }
+		[DispId(73)]
+		int IidcSharpnessRangeMax { get; set; }
+		[DispId(74)]
+		bool IidcSharpnessOnOff { get; set; }
+		[DispId(75)]
+		bool IidcSharpnessAuto { get; set; }
+		[DispId(76)]
+		bool IidcSharpnessOnePush { get; set; }
+		[DispId(77)]
+		int IidcSharpnessValue { get; set; }
+		[DispId(78)]
+		bool IidcWhiteBalanceAvailable { get; set; }
+		[DispId(79)]
+		bool IidcWhiteBalanceOnOffAvailable { get; set; }
+		[DispId(80)]
+		bool IidcWhiteBalanceAutoAvailable { get; set; }
+		[DispId(81)]
+		bool IidcWhiteBalanceOnePushAvailable { get; set; }
+		[DispId(82)]
+		int IidcWhiteBalanceRangeMin { get; set; }
+		[DispId(83)]
+		int IidcWhiteBalanceRangeMax { get; set; }
+		[DispId(84)]
+		bool IidcWhiteBalanceOnOff { get; set; }
+		[DispId(85)]
+		bool IidcWhiteBalanceAuto { get; set; }
+		[DispId(86)]
+		bool IidcWhiteBalanceOnePush { get; set; }
+		[DispId(87)]
+		int IidcWhiteBalanceValueUB { get; set; }
+		[DispId(88)]
+		int IidcWhiteBalanceValueVR { get; set; }
+		[DispId(89)]
+		bool IidcHueAvailable { get; set; }
+		[DispId(90)]
+		bool IidcHueOnOffAvailable { get; set; }
+		[DispId(91)]
+		bool IidcHueAutoAvailable { get; set; }
+		[DispId(92)]
+		bool IidcHueOnePushAvailable { get; set; }
+		[DispId(93)]
+		int IidcHueRangeMin { get; set; }
+		[DispId(94)]
+		int IidcHueRangeMax { get; set; }
+		[DispId(95)]
+		bool IidcHueOnOff { get; set; }
+		[DispId(96)]
+		bool IidcHueAuto { get; set; }
+		[DispId(97)]
+		bool IidcHueOnePush { get; set; }
+		[DispId(98)]
+		int IidcHueValue { get; set; }
+		[DispId(99)]
+		bool IidcSaturationAvailable { get; set; }
+		[DispId(100)]
+		bool IidcSaturationOnOffAvailable { get; set; }
+		[DispId(101)]
+		bool IidcSaturationAutoAvailable { get; set; }
+		[DispId(102)]
+		bool IidcSaturationOnePushAvailable { get; set; }
+		[DispId(103)]
+		int IidcSaturationRangeMin { get; set; }
+		[DispId(104)]
+		int IidcSaturationRangeMax { get; set; }
+		[DispId(105)]
+		bool IidcSaturationOnOff { get; set; }
+		[DispId(106)]
+		bool IidcSaturationAuto { get; set; }
+		[DispId(107)]
+		bool IidcSaturationOnePush { get; set; }
+		[DispId(108)]
+		int IidcSaturationValue { get; set; }
+		[DispId(109)]
+		bool IidcGammaAvailable { get; set; }
+		[DispId(110)]
+		bool IidcGammaOnOffAvailable { get; set; }
+		[DispId(111)]
+		bool IidcGammaAutoAvailable { get; set; }
+		[DispId(112)]
+		bool IidcGammaOnePushAvailable { get; set; }
+		[DispId(113)]
+		int IidcGammaRangeMin { get; set; }
+		[DispId(114)]
+		int IidcGammaRangeMax { get; set; }
+		[DispId(115)]
+		bool IidcGammaOnOff { get; set; }
+		[DispId(116)]
+		bool IidcGammaAuto { get; set; }
+		[DispId(117)]
+		bool IidcGammaOnePush { get; set; }
+		[DispId(118)]
+		int IidcGammaValue { get; set; }
+		[DispId(119)]
+		bool IidcShutterAvailable { get; set; }
+		[DispId(120)]
+		bool IidcShutterOnOffAvailable { get; set; }
+		[DispId(121)]
+		bool IidcShutterAutoAvailable { get; set; }
+		[DispId(122)]
+		bool IidcShutterOnePushAvailable { get; set; }
+		[DispId(123)]
+		int IidcShutterRangeMin { get; set; }
+		[DispId(124)]
+		int IidcShutterRangeMax { get; set; }
+		[DispId(125)]
+		bool IidcShutterOnOff { get; set; }
+		[DispId(126)]
+		bool IidcShutterAuto { get; set; }
+		[DispId(127)]
+		bool IidcShutterOnePush { get; set; }
+		[DispId(128)]
+		int IidcShutterValue { get; set; }
+		[DispId(129)]
+		bool IidcGainAvailable { get; set; }
+		[DispId(130)]
+		bool IidcGainOnOffAvailable { get; set; }
+		[DispId(131)]
+		bool IidcGainAutoAvailable { get; set; }
+		[DispId(132)]
+		bool IidcGainOnePushAvailable { get; set; }
+		[DispId(133)]
+		int IidcGainRangeMin { get; set; }
+		[DispId(134)]
+		int IidcGainRangeMax { get; set; }
+		[DispId(135)]
+		bool IidcGainOnOff { get; set; }
+		[DispId(136)]
+		bool IidcGainAuto { get; set; }
+		[DispId(137)]
+		bool IidcGainOnePush { get; set; }
+		[DispId(138)]
+		int IidcGainValue { get; set; }
+		[DispId(139)]
+		bool IidcIrisAvailable { get; set; }
+		[DispId(140)]
+		bool IidcIrisOnOffAvailable { get; set; }
+		[DispId(141)]
+		bool IidcIrisAutoAvailable { get; set; }
+		[DispId(142)]
+		bool IidcIrisOnePushAvailable { get; set; }
+		[DispId(143)]
+		int IidcIrisRangeMin { get; set; }
+		[DispId(144)]
+		int IidcIrisRangeMax { get; set; }
+		[DispId(145)]
+		bool IidcIrisOnOff { get; set; }
+		[DispId(220)]
+		int IidcOpticalFilterValue { get; set; }
+		[DispId(221)]
+		string ImageFileName { [return: MarshalAs(UnmanagedType.BStr)] get; [param: MarshalAs(UnmanagedType.BStr)] set; }
+		[DispId(222)]
+		JpegModeType JpegMode { get; set; }
+		[DispId(223)]
+		short JpegQuality { get; set; }
+		[DispId(258)]
+		int PreviewHwnd { get; set; }
+		[DispId(259)]
+		int PreviewX { get; set; }
+		[DispId(260)]
+		int PreviewY { get; set; }
+		[DispId(261)]
+		int PreviewW { get; set; }
+		[DispId(262)]
+		int PreviewH { get; set; }
+		[DispId(263)]
+		bool DisplayMixImage { get; set; }
+		[DispId(264)]
+		string MixImageFileName { [return: MarshalAs(UnmanagedType.BStr)] get; [param: MarshalAs(UnmanagedType.BStr)] set; }
+		[DispId(265)]
+		double VideoFps { get; set; }
+		[DispId(253)]
+		int get_InputSourcesCount(InputSourceType InputSource);
 		/// <summary>
 		/// nIndex selects one entry in the list of sources of the given kind.
 		/// </summary>
@@ -369,5 +637,14 @@ namespace CAMAT1394OCXLib {
 			m_MpgEncErrorDelegate = null;
 			m_DeviceLostDelegate = null;
 		}
+
+		public int m_dwCookie;
+		public _DCamAt1394Events_SyncEventHandler m_SyncDelegate;
+		public _DCamAt1394Events_MpgEncErrorEventHandler m_MpgEncErrorDelegate;
+		public _DCamAt1394Events_DeviceLostEventHandler m_DeviceLostDelegate;
 	}
+
+	public delegate void _DCamAt1394Events_SyncEventHandler();
+	public delegate void _DCamAt1394Events_MpgEncErrorEventHandler(int lErrNo, string bstrErrString);
+	public delegate void _DCamAt1394Events_DeviceLostEventHandler();
 }

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Windows;
-using ImageLib;
+using static SWANApplication.ImageLib;
 
 namespace SWANApplication
 {
