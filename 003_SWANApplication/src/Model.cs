@@ -323,6 +323,57 @@ namespace SWANApplication
         }
 
         /// <summary>
+        /// 保存時の色の種類
+        /// </summary>
+        public enum ColorModeType
+        {
+            C_COLOR = 0,
+            C_MONO = 1,
+        }
+
+        /// <summary>
+        /// 保存ファイルの形式
+        /// </summary>
+        public enum FormatType
+        {
+            C_PDF = 0,
+            C_PNG = 1,
+            C_JPEG = 2,
+        }
+
+        /// <summary>
+        /// 保存ファイルのサイズ
+        /// </summary>
+        public enum FileSizeType
+        {
+            C_LARGE = 0,
+            C_SMALL = 1,
+        }
+
+        /// <summary>
+        /// 保存ファイル名の種類
+        /// </summary>
+        public enum FileNameType
+        {
+            C_NO = 0,
+            C_DATE = 1,
+        }
+
+        /// <summary>
+        /// 設定画面で調整するカメラの画質項目
+        /// </summary>
+        public enum CameraPropertyType
+        {
+            Brightness = 0,
+            Contrast,
+            Hue,
+            Saturation,
+            Sharpness,
+            Gamma,
+            AutoExposure,
+        }
+
+        /// <summary>
         /// 最後に指定された選択点
         /// </summary>
         private ImageLib.CvPoint currentIncludedPoint_ = new ImageLib.CvPoint();

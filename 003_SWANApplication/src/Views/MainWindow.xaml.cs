@@ -10,7 +10,6 @@ using System.Drawing.Imaging;
 using Microsoft.Win32;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
-using SWANApplication.ViewModels;
 using emanual.Wpf.Controls;
 using USBClassLibrary;
 using System;

@@ -9,11 +9,6 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using System.Threading;
 using System.Media;
-using SWANTransitionControl;
-using SWANApplication.Configuration;
-using SWANApplication.ViewModels;
-using Camera;
-using Transport;
 
 namespace SWANApplication.Views
 {
@@ -328,7 +323,7 @@ namespace SWANApplication.Views
             StopInputCamera();
 
             MainWindow.PageType pageType = MainWindow.GetCurrentPageType();
-            if (pageType == MainWindow.PageType.PAGETYPE_PhotographyPage)
+            if (pageType == MainWindow.PageType.Photography)
             {
                 PhotographyPage photographyPage = (PhotographyPage)MainWindow.GetPage(pageType);
                 photographyPage.StartInputCamera();

@@ -37,7 +37,7 @@ namespace SWANApplication.Views
         {
             InitializeComponent();
 
-            SWANApplication.MainWindow mainWindow = (System.Windows.Application.Current.MainWindow as MainWindow);
+            SWANApplication.Views.MainWindow mainWindow = (System.Windows.Application.Current.MainWindow as MainWindow);
             if (mainWindow == null)
             {
                 // Throws if the application's main window is not a MainWindow; Model is taken from
@@ -352,7 +352,7 @@ namespace SWANApplication.Views
                 if (isEnd)
                 {
                     MainWindow.PageType type = MainWindow.GetCurrentPageType();
-                    if (type == MainWindow.PageType.P_PHOTOGRAPHY)
+                    if (type == MainWindow.PageType.Photography)
                     {
                         PhotographyPage page = (PhotographyPage)MainWindow.GetPage(type);
                         page.StartInputCamera();

@@ -40,7 +40,7 @@ namespace SWANApplication.Views
         {            
             InitializeComponent();
 
-            SWANApplication.MainWindow mainWindow = (System.Windows.Application.Current.MainWindow as MainWindow);
+            SWANApplication.Views.MainWindow mainWindow = (System.Windows.Application.Current.MainWindow as MainWindow);
             if (mainWindow == null)
             {
                 throw new System.Exception();
