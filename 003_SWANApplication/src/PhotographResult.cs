@@ -177,7 +177,7 @@ namespace SWANApplication
         ImageLib.CvPoint2D32f[] currentBookShapePoints_;
         int currentBookShapePageType = -1;
 
-        BothSideBookShape viewBothBookShape_;
+        PreviewBothBookShape viewBothBookShape_;
 
         /// <summary>
         /// レタッチ加工（後加工）が適用されているか.
@@ -541,7 +541,7 @@ namespace SWANApplication
         /// <summary>
         /// Unlike the point properties, this keeps a reference to the object it is given.
         /// </summary>
-        public BothSideBookShape CurrentBookShapeView
+        public PreviewBothBookShape CurrentBookShapeView
         {
             get { return viewBothBookShape_; }
             set { viewBothBookShape_ = value; }
