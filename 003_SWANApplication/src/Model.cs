@@ -575,6 +575,7 @@ namespace SWANApplication
                 //撮影結果アイテムを新規作成する
                 newItem = new PhotographResult();
                 newItem.Initialize(this.ResultCollections.Count, this.Mode, this.AppTempPath);
+                newItem.TempPostProcessFilePath = this.TempPostProcessSavePath;
             }
             catch (Exception e)
             {

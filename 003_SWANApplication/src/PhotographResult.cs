@@ -821,7 +821,7 @@ namespace SWANApplication
                 //------------------------------
                 Bitmap innerProcBitmap = null;
 
-                if (orgBitmap.Width > MAINVIEW_WIDTH && orgBitmap.Height > MAINVIEW_WIDTH)
+                if (orgBitmap.Width > MAINVIEW_WIDTH && orgBitmap.Height > MAINVIEW_HEIGHT)
                 {
                     // 撮影結果内部用にメインビューサイズに縮小したビットマップを作る
                     SizeF originalSize = new SizeF((float)orgBitmap.Width, (float)orgBitmap.Height);
@@ -1243,7 +1243,7 @@ namespace SWANApplication
             //------------------------------
             // 編集用処理ビットマップを作成
             //------------------------------
-            if (orgBitmap.Width > MAINVIEW_WIDTH && orgBitmap.Height > MAINVIEW_WIDTH)
+            if (orgBitmap.Width > MAINVIEW_WIDTH && orgBitmap.Height > MAINVIEW_HEIGHT)
             {
                 // メインビューサイズに縮小したビットマップを作る
                 SizeF originalSize = new SizeF((float)orgBitmap.Width, (float)orgBitmap.Height);

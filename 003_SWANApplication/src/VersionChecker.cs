@@ -166,7 +166,7 @@ namespace SWANApplication
 
                     // Open ResponseSteam, Read DataBytes
                     webRes = (HttpWebResponse)webReq.GetResponse();
-                    if (webReq == null)
+                    if (webRes == null)
                     {
                         status_ = VersionCheckStatus.E_Failed;
                         isOK = false;
