@@ -10,6 +10,7 @@ namespace SWANApplication
     /// <summary>
     /// カメラのActiveXコントロールを操作するクラス
     /// フレームの通知、プレビュー画像の物体検出、静止画の保存、カメラの画質設定を行う
+    /// カメラへの設定は入力を開始している間だけ送る
     /// </summary>
     public class Camera
     {
@@ -271,7 +272,7 @@ namespace SWANApplication
         /// <param name="isForceSetValue">前回と同じ値でも設定する場合はtrue</param>
         public void DoDynamicAE(int dynamicAE, bool isForceSetValue)
         {
-            if (!isForceSetValue && dynamicAE == lastDynamicAE_)
+            if (!IsInputStarted || (!isForceSetValue && dynamicAE == lastDynamicAE_))
             {
                 return;
             }
@@ -285,6 +286,10 @@ namespace SWANApplication
         /// <param name="dynamicAF">評価領域（上位から開始セルX,Y、セル数X,Yの4ビットずつ）</param>
         public void DoDynamicAF(int dynamicAF)
         {
+            if (!IsInputStarted)
+            {
+                return;
+            }
             OnControlThread(() => Ocx.CameraControlSet(CAMERACONTROL_FOCUS, dynamicAF, CAMERACONTROL_FLAGS_AUTO));
         }
 
@@ -294,6 +299,10 @@ namespace SWANApplication
         /// <param name="isAuto">自動焦点にする場合はtrue</param>
         public void DoAutoFocus(bool isAuto)
         {
+            if (!IsInputStarted)
+            {
+                return;
+            }
             OnControlThread(() =>
             {
                 int value = 0;
@@ -308,9 +317,13 @@ namespace SWANApplication
         /// </summary>
         public void DoAntiFlicker(CameraAntiFlickerType type)
         {
+            antiFlicker_ = type;
+            if (!IsInputStarted)
+            {
+                return;
+            }
             int frequency = (type == CameraAntiFlickerType.Anti50Hz) ? POWERLINE_FREQUENCY_50HZ : POWERLINE_FREQUENCY_60HZ;
             OnControlThread(() => Ocx.VideoProcAmpSet(VIDEOPROCAMP_POWERLINE_FREQUENCY, frequency, CAMERACONTROL_FLAGS_MANUAL));
-            antiFlicker_ = type;
         }
 
         /// <summary>

@@ -576,6 +576,11 @@ namespace SWANApplication
                 newItem = new PhotographResult();
                 newItem.Initialize(this.ResultCollections.Count, this.Mode, this.AppTempPath);
                 newItem.TempPostProcessFilePath = this.TempPostProcessSavePath;
+                //設定の保存色を撮影結果の色にする
+                if (Properties.Settings.Default.SaveSettings_ColorMode == (int)ColorModeType.C_MONO)
+                {
+                    newItem.Color = PhotographResult.ColorType.Mono;
+                }
             }
             catch (Exception e)
             {

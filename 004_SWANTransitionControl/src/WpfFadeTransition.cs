@@ -19,8 +19,7 @@ namespace emanual.Wpf.Controls
 		/// </summary>
 		public void AddPage(UserControl page)
 		{
-			pages_.Add(page);
-			Children.Add(page);
+			// 表示しないページは隠してから載せる
 			if (currentPage_ == null)
 			{
 				currentPage_ = page;
@@ -30,6 +29,8 @@ namespace emanual.Wpf.Controls
 			{
 				page.Visibility = Visibility.Collapsed;
 			}
+			pages_.Add(page);
+			Children.Add(page);
 		}
 
 		/// <summary>
