@@ -145,6 +145,13 @@ namespace SWANApplication.Tests
 			Size both = ImageHelper.getImageSize(PathOf("both.jpg"));
 			Near(new Size(290, 400), left, 10);
 			Near(new Size(580, 400), both, 20);
+
+			// The correction page's starting outline for a book that was not found.
+			var defaults = new ImageLib.CvPoint2D32f[222];
+			Assert.True(ImageLib.GetDefaultBookPoints(defaults));
+			Assert.True(defaults[ImageLib.PTIDX_LPAGE_RB].x <= defaults[ImageLib.PTIDX_RPAGE_LB].x);
+			Assert.True(defaults[ImageLib.PTIDX_LPAGE_LT].y < defaults[ImageLib.PTIDX_LPAGE_LB].y);
+			Assert.True(ImageLib.CorrectDistortionForBook((int)ImageLib.PageType.Both, src, PathOf("default.jpg"), defaults));
 		}
 
 		[Fact]
@@ -158,6 +165,14 @@ namespace SWANApplication.Tests
 
 			Assert.Equal(new Size(200, 160), ImageHelper.getImageSize(path));
 			Assert.Equal("BM", System.Text.Encoding.ASCII.GetString(File.ReadAllBytes(path), 0, 2));
+
+			// A marker page keeps its size, so that its clip mask still fits.
+			using (var bmp = Draw(400, 300, Color.FromArgb(252, 252, 252), g => g.FillRectangle(Brushes.SteelBlue, 50, 40, 200, 160)))
+				path = Save(bmp, "marker.bmp");
+			Assert.True(ImageLib.PostProcessImageForMarker(path));
+			Assert.Equal(new Size(400, 300), ImageHelper.getImageSize(path));
+			using (var page = new Bitmap(path))
+				Assert.Equal(Color.White.ToArgb(), page.GetPixel(10, 10).ToArgb());
 		}
 
 		[Fact]

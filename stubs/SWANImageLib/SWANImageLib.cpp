@@ -423,7 +423,8 @@ SW_EXPORT int SW_CorrectDistortionForBook(int pageType, const char* srcPath, con
 	});
 }
 
-// Trims the near-white margin of the image and writes it back as BMP (to pathDst, or in place).
+// Trims the near-white margin of the image and writes it back as BMP (to pathDst, or in place);
+// a marker page (passed as the mask) keeps its size and gets a plain white margin instead.
 SW_EXPORT int SW_Trimming(const char* pathOrg, const char* pathMask, const char* pathDst)
 {
 	return guarded([&] {
@@ -434,6 +435,14 @@ SW_EXPORT int SW_Trimming(const char* pathOrg, const char* pathMask, const char*
 		cv::inRange(img, cv::Scalar(250, 250, 250), cv::Scalar(255, 255, 255), empty);
 		cv::Rect box = cv::boundingRect(empty == 0);
 		if (box.area() == 0) box = cv::Rect(0, 0, img.cols, img.rows);
+		if (!pathOrg) {
+			// A marker page keeps its size, so that its clip mask still lines up: the margin
+			// is made plain white instead of being cut away.
+			cv::Mat page(img.size(), img.type(), cv::Scalar(255, 255, 255));
+			img(box).copyTo(page(box));
+			img = page;
+			box = cv::Rect(0, 0, img.cols, img.rows);
+		}
 		std::vector<uchar> bmp;
 		if (!cv::imencode(".bmp", img(box), bmp)) return false;
 		std::ofstream file(pathDst ? pathDst : path, std::ios::binary | std::ios::trunc);
@@ -484,6 +493,28 @@ SW_EXPORT int SW_DetectMarkerForPreview(void* hBitmap, DetectMarkerPoint* points
 
 // Preview: the light page(s) on the dark ground. Two large blobs are the two pages; one blob wider
 // than high is an open book split at its middle; else it is the left or right page by its position.
+// A default outline of two facing pages in the middle of the 640x480 frame, for a book whose
+// outline was not found.
+SW_EXPORT int SW_GetDefaultBookPoints(CvPoint2D32fC* points)
+{
+	return guarded([&] {
+		if (!points) return false;
+		std::fill(points, points + BOOK_POINTS, CvPoint2D32fC{ 0, 0 });
+		const float left = 80, middle = MASTER_W / 2.0f, right = MASTER_W - 80.0f, upper = 60, lower = MASTER_H - 60.0f;
+		for (int page = 0; page < 2; page++) {
+			float x0 = page == 0 ? left : middle, x1 = page == 0 ? middle : right;
+			std::vector<cv::Point2f> top, bottom;
+			for (int j = 0; j <= SEGMENTS; j++) {
+				float x = x0 + (x1 - x0) * j / SEGMENTS;
+				top.emplace_back(x, upper);
+				bottom.emplace_back(x, lower);
+			}
+			putPage(points, page == 0 ? 0 : RIGHT_PAGE, top, bottom, cv::Size((int)MASTER_W, (int)MASTER_H));
+		}
+		return true;
+	});
+}
+
 SW_EXPORT int SW_DetectBookForPreview(void* hBitmap, const CvPointC* /*includedPoint*/, CvPoint2D32fC* points, int* pageType)
 {
 	return guarded([&] {
