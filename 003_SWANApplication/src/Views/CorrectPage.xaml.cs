@@ -107,13 +107,6 @@ namespace SWANApplication.Views
                 return;
             }
 
-            // While the pages are added to the transition control at startup this page can be
-            // visible for a moment, and there is no result yet.
-            if (Model.CurrentResult == null)
-            {
-                return;
-            }
-
             // MainWindow.ShowPage makes this page visible before it switches the transition, so
             // the page still current there is the one this page was opened from: the result page,
             // or the photography page after a failed recognition.

@@ -253,13 +253,6 @@ namespace SWANApplication.Views
                 return;
             }
 
-            // WpfFadeTransition.AddPage puts the page into the window before it collapses it, so
-            // at startup the page is visible for a moment with no result yet.
-            if (Model.CurrentResult == null)
-            {
-                return;
-            }
-
             // 外されていたショートカットキーを登録し直す
             if (isShortcutKeyRegistered_ == false)
             {
