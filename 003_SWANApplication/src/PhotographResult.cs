@@ -1083,7 +1083,8 @@ namespace SWANApplication
         {
             // Only pages other than None and Marker are expected. When ToolManager is already null
             // nothing is touched and true is returned. Otherwise the tilt is cleared and the
-            // trimmed file is overwritten with a copy of the processing file; the result tells
+            // trimmed file is overwritten with a copy of the processing file and the clip mask the
+            // trimming page wrote is deleted, so a PNG save merges none; the result tells
             // whether that copy appeared within 30 seconds.
             Trace.Assert(Mode != Model.PhotoMode.None && Mode != Model.PhotoMode.Marker);
 
@@ -1097,6 +1098,7 @@ namespace SWANApplication
                     AngleAdj = 0.0;
 
                     File.Copy(ProcessingFilePath, TrimmedFilePath, true);
+                    IOHelper.safeFileDelete(ClipMaskFilePath);
 
                     // タイムアウト付で完了を待つ.
                     result = IOHelper.isFileExistWithTimeout(TrimmedFilePath, 30000);

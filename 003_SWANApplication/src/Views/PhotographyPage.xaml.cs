@@ -275,8 +275,8 @@ namespace SWANApplication.Views
 
                 if (isProcessed)
                 {
-                    // 結果画面の表示画像とサムネイル
-                    result.CreateViewBitmap(PhotographResult.ImageType.Processing);
+                    // 結果画面の表示画像とサムネイル（カラー／モノクロとマーカーの切り抜きを適用する）
+                    result.adjustBrightnessContrastViewBitmap(PhotographResult.ImageType.Processing);
                     MainWindow.ShowPage(MainWindow.PageType.Result);
                     return;
                 }

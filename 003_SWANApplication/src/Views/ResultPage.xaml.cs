@@ -160,10 +160,10 @@ namespace SWANApplication.Views
             key = CreateShortcutKey("拡大", Key.OemPlus, OnClickZoomInButton);
             key.AddModifierKey(ModifierKeys.Control);
 
-            key = CreateShortcutKey("回転", Key.R, OnShortcutRotate);
+            // サムネイル一覧のメニュー（一覧の表示中のみ働く）
+            key = CreateShortcutKey("回転", Key.R, PART_ThumbnailListBox.OnShortcutClickRotateMenu);
             key.AddModifierKey(ModifierKeys.Control);
 
-            // サムネイル一覧のメニュー（一覧の表示中のみ働く）
             CreateShortcutKey("削除", Key.Delete, PART_ThumbnailListBox.OnShortcutClickDeleteMenu);
 
             key = CreateShortcutKey("すべて選択", Key.A, PART_ThumbnailListBox.OnShortcutClickSelectAllMenu);
@@ -304,31 +304,6 @@ namespace SWANApplication.Views
             }
             result.Zoom += ZOOM_STEP;
             UpdateZoom(result);
-        }
-
-        // 表示中の撮影結果を回転
-        private void OnClickRotateButton(object sender, RoutedEventArgs e)
-        {
-            PhotographResult result = Model.CurrentResult;
-
-            // ThumbnailListの回転と同じく90度減らす
-            result.RotateThumbnail(result.Angle - 90);
-
-            UpdateAllFromCurrentResult();
-        }
-
-        // ショートカットによる回転
-        private void OnShortcutRotate(object sender, RoutedEventArgs e)
-        {
-            // 一覧の表示中は選択中のサムネイルを、それ以外は表示中の撮影結果を回転する
-            if (PART_ThumbnailListBox.IsVisible)
-            {
-                PART_ThumbnailListBox.OnShortcutClickRotateMenu(sender, e);
-            }
-            else
-            {
-                OnClickRotateButton(sender, e);
-            }
         }
 
         // カラー／モノクロの切り替え
