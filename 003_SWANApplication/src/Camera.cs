@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Media.Imaging;
 using CAMAT1394OCXLib;
+using SWANApplication.Views;
 
 namespace SWANApplication
 {
@@ -495,7 +496,11 @@ namespace SWANApplication
                 points[i].point4_ = new ImageLib.CvPoint[4];
             }
             int count = points.Length;
-            if (!ImageLib.DetectSquareMulti(0, frame.GetHbitmap(), ref includedPoint, points, ref count) || count <= 0)
+            // GetHbitmapのGDIビットマップは呼び出し側が解放する
+            IntPtr hBitmap = frame.GetHbitmap();
+            bool isDetected = ImageLib.DetectSquareMulti(0, hBitmap, ref includedPoint, points, ref count);
+            Win32API.DeleteObject(hBitmap);
+            if (!isDetected || count <= 0)
             {
                 return null;
             }
@@ -509,7 +514,10 @@ namespace SWANApplication
         {
             ImageLib.CvPoint2D32f[] points = new ImageLib.CvPoint2D32f[BookShapeHelper.MASTER_POINTS_MAX];
             pageType = -1;
-            if (!ImageLib.DetectBookForPreview(frame.GetHbitmap(), ref includedPoint, points, ref pageType))
+            IntPtr hBitmap = frame.GetHbitmap();
+            bool isDetected = ImageLib.DetectBookForPreview(hBitmap, ref includedPoint, points, ref pageType);
+            Win32API.DeleteObject(hBitmap);
+            if (!isDetected)
             {
                 pageType = -1;
                 return null;
@@ -528,7 +536,10 @@ namespace SWANApplication
                 points[i].point = new ImageLib.CvPoint[MARKER_POINT_MAX];
             }
             int count = points.Length;
-            if (!ImageLib.DetectMarkerForPreview(frame.GetHbitmap(), points, ref count) || count <= 0)
+            IntPtr hBitmap = frame.GetHbitmap();
+            bool isDetected = ImageLib.DetectMarkerForPreview(hBitmap, points, ref count);
+            Win32API.DeleteObject(hBitmap);
+            if (!isDetected || count <= 0)
             {
                 return null;
             }
