@@ -438,18 +438,21 @@ namespace SWANApplication
                 original.Dispose();
                 if (isDetecting)
                 {
+                    // GetHbitmapのGDIビットマップは呼び出し側が解放する
+                    IntPtr hBitmap = frame.GetHbitmap();
                     switch (mode)
                     {
                         case Model.PhotoMode.OnePage:
-                            squares = DetectSquares(frame, includedPoint);
+                            squares = DetectSquares(hBitmap, includedPoint);
                             break;
                         case Model.PhotoMode.TwoPage:
-                            bookPoints = DetectBookShape(frame, includedPoint, out pageType);
+                            bookPoints = DetectBookShape(hBitmap, includedPoint, out pageType);
                             break;
                         case Model.PhotoMode.Marker:
-                            markers = DetectMarkers(frame);
+                            markers = DetectMarkers(hBitmap);
                             break;
                     }
+                    Win32API.DeleteObject(hBitmap);
                 }
             };
             worker.RunWorkerCompleted += (_sender, _e) =>
@@ -488,7 +491,7 @@ namespace SWANApplication
         /// <summary>
         /// 矩形を検出する（見つからなければnull）
         /// </summary>
-        private static ImageLib.DetectedPoint[] DetectSquares(Bitmap frame, ImageLib.CvPoint includedPoint)
+        private static ImageLib.DetectedPoint[] DetectSquares(IntPtr hBitmap, ImageLib.CvPoint includedPoint)
         {
             ImageLib.DetectedPoint[] points = new ImageLib.DetectedPoint[DETECT_COUNT_MAX];
             for (int i = 0; i < points.Length; i++)
@@ -496,11 +499,7 @@ namespace SWANApplication
                 points[i].point4_ = new ImageLib.CvPoint[4];
             }
             int count = points.Length;
-            // GetHbitmapのGDIビットマップは呼び出し側が解放する
-            IntPtr hBitmap = frame.GetHbitmap();
-            bool isDetected = ImageLib.DetectSquareMulti(0, hBitmap, ref includedPoint, points, ref count);
-            Win32API.DeleteObject(hBitmap);
-            if (!isDetected || count <= 0)
+            if (!ImageLib.DetectSquareMulti(0, hBitmap, ref includedPoint, points, ref count) || count <= 0)
             {
                 return null;
             }
@@ -510,14 +509,11 @@ namespace SWANApplication
         /// <summary>
         /// 冊子形状を検出する（見つからなければnull、ページタイプは-1）
         /// </summary>
-        private static ImageLib.CvPoint2D32f[] DetectBookShape(Bitmap frame, ImageLib.CvPoint includedPoint, out int pageType)
+        private static ImageLib.CvPoint2D32f[] DetectBookShape(IntPtr hBitmap, ImageLib.CvPoint includedPoint, out int pageType)
         {
             ImageLib.CvPoint2D32f[] points = new ImageLib.CvPoint2D32f[BookShapeHelper.MASTER_POINTS_MAX];
             pageType = -1;
-            IntPtr hBitmap = frame.GetHbitmap();
-            bool isDetected = ImageLib.DetectBookForPreview(hBitmap, ref includedPoint, points, ref pageType);
-            Win32API.DeleteObject(hBitmap);
-            if (!isDetected)
+            if (!ImageLib.DetectBookForPreview(hBitmap, ref includedPoint, points, ref pageType))
             {
                 pageType = -1;
                 return null;
@@ -528,7 +524,7 @@ namespace SWANApplication
         /// <summary>
         /// マーカーを検出する（見つからなければnull）
         /// </summary>
-        private static ImageLib.DetectMarkerPoint[] DetectMarkers(Bitmap frame)
+        private static ImageLib.DetectMarkerPoint[] DetectMarkers(IntPtr hBitmap)
         {
             ImageLib.DetectMarkerPoint[] points = new ImageLib.DetectMarkerPoint[DETECT_COUNT_MAX];
             for (int i = 0; i < points.Length; i++)
@@ -536,10 +532,7 @@ namespace SWANApplication
                 points[i].point = new ImageLib.CvPoint[MARKER_POINT_MAX];
             }
             int count = points.Length;
-            IntPtr hBitmap = frame.GetHbitmap();
-            bool isDetected = ImageLib.DetectMarkerForPreview(hBitmap, points, ref count);
-            Win32API.DeleteObject(hBitmap);
-            if (!isDetected || count <= 0)
+            if (!ImageLib.DetectMarkerForPreview(hBitmap, points, ref count) || count <= 0)
             {
                 return null;
             }
