@@ -38,7 +38,10 @@ namespace SWANApplication.Tests
 
 				using (Bitmap mask = ImageHelper.createClipMaskFromFile(maskPath))
 				using (var larger = new Bitmap(5, 2, PixelFormat.Format32bppArgb))
+				{
 					Assert.False(ImageHelper.applyClipMask(larger, mask));
+					Assert.False(ImageHelper.saveIntegratedImageToPNG(Path.Combine(dir, "larger.png"), larger, mask));
+				}
 				Assert.Null(ImageHelper.createClipMaskFromFile(Path.Combine(dir, "missing.png")));
 			}
 			finally

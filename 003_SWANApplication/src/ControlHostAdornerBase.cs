@@ -5,8 +5,8 @@ using System.Windows.Documents;
 namespace SWANApplication
 {
     /// <summary>
-    /// Adorner that hosts one child in Host. It adds itself to the adorner layer of the adorned
-    /// element when created and removes itself in Detach.
+    /// Adorner that hosts one child in Host, its visual child. It adds itself to the adorner layer
+    /// of the adorned element when created and removes itself in Detach.
     /// </summary>
     public class ControlHostAdornerBase : Adorner
     {
@@ -18,6 +18,7 @@ namespace SWANApplication
             : base(adornedElement)
         {
             Host = new Grid();
+            AddVisualChild(Host);
             // The drag and drop under the adorner must still find the list items.
             IsHitTestVisible = false;
             AdornerLayer = AdornerLayer.GetAdornerLayer(adornedElement);

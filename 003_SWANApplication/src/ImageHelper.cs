@@ -485,8 +485,8 @@ namespace SWANApplication
 
                 // bitmapに32bppARGBでアルファチャンネルも出力して紙ハサミ線抜きを行う
                 bitmap = new Bitmap(maskSrc.Width, maskSrc.Height, PixelFormat.Format32bppArgb);
-                BitmapData md = maskDst.LockBits(new Rectangle(0, 0, width, height), ImageLockMode.WriteOnly, PixelFormat.Format32bppArgb);
-                BitmapData bmd = bitmap.LockBits(new Rectangle(0, 0, width, height), ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
+                BitmapData md = maskDst.LockBits(new Rectangle(0, 0, width, height), ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
+                BitmapData bmd = bitmap.LockBits(new Rectangle(0, 0, width, height), ImageLockMode.WriteOnly, PixelFormat.Format32bppArgb);
 
                 unsafe
                 {
@@ -678,6 +678,10 @@ namespace SWANApplication
                 if (applyClipMask(bitmap, maskBmp))
                 {
                     bitmap.Save(path, ImageFormat.Png);
+                }
+                else
+                {
+                    ret = false;
                 }
             }
             catch

@@ -395,8 +395,11 @@ namespace SWANApplication
             }
 
             // The Win32 system icon is converted to a WPF BitmapSource through its HICON.
-            // Int32Rect.Empty takes the whole icon.
-            this.PART_Image.Source = Imaging.CreateBitmapSourceFromHIcon(icon.Handle, System.Windows.Int32Rect.Empty, System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+            // Int32Rect.Empty takes the whole icon. None shows no icon.
+            if (icon != null)
+            {
+                this.PART_Image.Source = Imaging.CreateBitmapSourceFromHIcon(icon.Handle, System.Windows.Int32Rect.Empty, System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+            }
         }
 
         #endregion - private メソッド -

@@ -103,11 +103,12 @@ namespace SWANApplication
             set
             {
                 Camera.Mode = value;
-                // Changing the mode discards the selected quad and the detection time, so outlines
-                // from the previous mode are not reused. The stabiliser history and the book or
-                // marker state are left as they are.
+                // Changing the mode discards the selected quad, the stabiliser history and the
+                // detection time, so outlines from the previous mode are not reused. The book or
+                // marker state is left as it is.
                 currentSelectedSquareIndex = 0;
                 currentSelectedSquarePoints_ = null;
+                rectStabilizer_.Clear();
                 lastDetectedTickCount_ = 0;
             }
         }

@@ -240,6 +240,10 @@ namespace SWANApplication
                 p.Y *= factorY;
                 controlPoints_[i] = p;
             }
+
+            // A drag's saved starting points are of the old scale, so the drag state ends here.
+            movingPointType_ = MOVING_POINT.NONE;
+            prevControlPoints_ = null;
         }
 
         /// <summary>

@@ -1293,6 +1293,7 @@ namespace SWANApplication
                     result = false;
                     goto ERROR;
                 }
+                viewBitmap.Dispose();
                 viewBitmap = toBitmap;
             }
 
@@ -1495,8 +1496,8 @@ namespace SWANApplication
                 {
                     // The mask is composited here only when adjustments are on and the output is
                     // not PNG. PNG output merges the mask file at the save step instead. The mask
-                    // is built at the full source size and drawn unscaled from the target's
-                    // origin.
+                    // is built at the full source size and cut to the same clip rectangle, so it
+                    // is drawn unscaled from the target's origin.
                     using (Bitmap maskBitmap = ToolManager.createClipMask(processingBitmap.Width, processingBitmap.Height))
                     {
                         using (Graphics g = Graphics.FromImage(insertedBitmap))

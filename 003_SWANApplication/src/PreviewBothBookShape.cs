@@ -253,8 +253,7 @@ namespace SWANApplication
 
         /// <summary>
         /// Multiplies every stored point in place. For example, a point at (100, 50) with factors 2
-        /// and 0.5 becomes (200, 25). The spine points are not recomputed here, so the spine keeps
-        /// its old position until a side is set again.
+        /// and 0.5 becomes (200, 25). The spine points are recomputed from the scaled sides.
         /// </summary>
         public void Scale(double factorX, double factorY)
         {
@@ -281,6 +280,7 @@ namespace SWANApplication
                 point.Y *= factorY;
                 rightControlPoints_[i] = point;
             }
+            UpdateBindingPoints();
             this.Draw();
         }
 
@@ -442,6 +442,7 @@ namespace SWANApplication
                                 shape.StrokeThickness = 4;
                                 Panel.SetZIndex(shape, 1);
                                 viewShapePolyline_ = shape;
+                                AddViewsToCanvas(ViewType.Binding);
                             }
                         }
                         break;
@@ -520,7 +521,7 @@ namespace SWANApplication
                         {
                             viewCanvas_.Children.Remove(viewBindingLine_);
                         }
-                        if (ViewHelper.IsChild<Line>(viewCanvas_, viewShapePolyline_))
+                        if (ViewHelper.IsChild<Polyline>(viewCanvas_, viewShapePolyline_))
                         {
                             viewCanvas_.Children.Remove(viewShapePolyline_);
                         }

@@ -211,8 +211,8 @@ namespace SWANApplication
         }
 
         /// <summary>
-        /// Rebuilds the merged outline from all shapes. With no shapes it clears the dimming and
-        /// empties TrimmingRect.
+        /// Rebuilds the merged outline from all shapes. With no shapes it clears the dimming, the
+        /// merged area and TrimmingRect.
         /// </summary>
         public void combineRectAngle(bool hideAllShapes = false)
         {
@@ -225,6 +225,7 @@ namespace SWANApplication
             if (count == 0)
             {
                 TrimmingInitScreen();
+                combinedArea = null;
                 TrimmingRect = Rect.Empty;
                 return;
             }
@@ -771,6 +772,7 @@ namespace SWANApplication
             combinedBorder = null;
             smokeImage.Clip = Geometry.Empty;
             combinedArea = null;
+            TrimmingRect = Rect.Empty;
         }
 
         public void RestorationRect()

@@ -375,11 +375,10 @@ namespace SWANApplication
                             // Check If Valid as Version
                             if (IsValidServerResponse())
                             {
-                                // Ordinal-culture string comparison, not numeric: "1.10" sorts
-                                // before "1.9", so versions with differing digit counts can
-                                // compare the wrong way. A current version above the server's
-                                // gives E_Unknown.
-                                int compared = CurrentVersion.CompareTo(ServerResponseProperties.versionName_);
+                                // Compared part by part as numbers, so "1.10" is above "1.9". A
+                                // version that is not numbers and dots gives E_Failed. A current
+                                // version above the server's gives E_Unknown.
+                                int compared = new Version(CurrentVersion).CompareTo(new Version(ServerResponseProperties.versionName_));
                                 if (compared == 0)
                                 {
                                     status = VersionCheckStatus.S_LatestVersion;

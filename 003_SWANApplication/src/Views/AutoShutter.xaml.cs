@@ -86,8 +86,9 @@ namespace SWANApplication.Views
             }
 
             count_ = TimerSec;
-            // The handler is attached on each Start and detached in Stop; calling Start twice
-            // without Stop would attach it twice and make each tick count down two seconds.
+            // The handler is attached on each Start and detached in Stop; a Start during a
+            // countdown restarts it with the handler attached once.
+            eventTimer_.Tick -= OnTimerTick;
             eventTimer_.Tick += OnTimerTick;
             eventTimer_.Start();
         }

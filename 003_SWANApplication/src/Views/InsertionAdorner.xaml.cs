@@ -68,7 +68,7 @@ namespace SWANApplication.Views
 
         protected override Visual GetVisualChild(int index)
         {
-            return _child;
+            return Host;
         }
 
         protected override int VisualChildrenCount
@@ -78,15 +78,15 @@ namespace SWANApplication.Views
 
         protected override Size MeasureOverride(Size finalSize)
         {
-            _child.Measure(finalSize);
-            return _child.DesiredSize;
+            Host.Measure(finalSize);
+            return Host.DesiredSize;
         }
 
         protected override Size ArrangeOverride(Size finalSize)
         {
-            // The child is always placed at the top-left of the adorner at its own desired size,
-            // and all positioning is left to the translate.
-            _child.Arrange(new Rect(_child.DesiredSize));
+            // The host, and the child in it, is always placed at the top-left of the adorner at
+            // the child's desired size, and all positioning is left to the translate.
+            Host.Arrange(new Rect(Host.DesiredSize));
             return finalSize;
         }
 

@@ -255,9 +255,9 @@ namespace SWANApplication.Views
             BackgroundWorker cameraStopWorker = new BackgroundWorker();
             cameraStopWorker.DoWork += new DoWorkEventHandler((_sender, _e) => {
                 // USBデバイスの存在確認
-                if (!Model.USBDevice.TryConnect())
+                if (Model.USBDevice.TryConnect())
                 {
-                    // StopInput is called only when TryConnect returns false.
+                    // StopInput is called only when TryConnect returns true.
                     Model.Camera.StopInput();
                 }
             });

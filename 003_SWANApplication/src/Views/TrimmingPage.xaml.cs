@@ -298,9 +298,6 @@ namespace SWANApplication.Views
                 return;
             }
             rectManager_.AllReset();
-            // AllReset leaves the crop box of the last outline; rebuilding with no frames empties
-            // it.
-            rectManager_.combineMethod();
             rectManager_.changeMgr = true;
             RecordHistory();
         }

@@ -159,9 +159,11 @@ namespace SWANApplication.Views
 			PART_URLText.Inlines.Add("URL: ");
 
 			Hyperlink link = new Hyperlink();
-			// Unlike the click handler, this constructor throws when downloadURL_ is not a valid
-			// URI, and that happens during Loaded.
-			link.NavigateUri = new Uri(this.Model.VersionChecker.ServerResponseProperties.downloadURL_);
+			// An address that is not an absolute URI leaves the link without a target, so the
+			// message is still shown and a click does nothing.
+			Uri uri;
+			Uri.TryCreate(this.Model.VersionChecker.ServerResponseProperties.downloadURL_, UriKind.Absolute, out uri);
+			link.NavigateUri = uri;
 			link.Inlines.Add(this.Model.VersionChecker.ServerResponseProperties.downloadURL_);
 			link.RequestNavigate += new System.Windows.Navigation.RequestNavigateEventHandler(Hyperlink_RequestNavigate);
 			PART_URLText.Inlines.Add(link);

@@ -230,9 +230,12 @@ namespace SWANApplication.Views
 
         public void SaveSettings()
         {
-            // The cast to bool throws if IsChecked is null, for example when neither anti-flicker
-            // button was ever checked because the camera never started.
-            Properties.Settings.Default.CameraSettings_IsAntiFlicker50 = (bool)PART_AntiFlicker50RadioButton.IsChecked;
+            // Neither anti-flicker button is checked when the camera never started; the stored
+            // choice is then kept.
+            if (PART_AntiFlicker50RadioButton.IsChecked == true || PART_AntiFlicker60RadioButton.IsChecked == true)
+            {
+                Properties.Settings.Default.CameraSettings_IsAntiFlicker50 = (bool)PART_AntiFlicker50RadioButton.IsChecked;
+            }
             Properties.Settings.Default.CameraSettings_IsGridVisible = (bool)PART_GridOnOffCheckBox.IsChecked;
 
             Properties.Settings.Default.SaveSettings_ColorMode

@@ -14,8 +14,8 @@ namespace ImageButton.Controls
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             BitmapSource image = null;
-            // An existing file path is loaded from disk. Anything else is treated as a relative
-            // URI, such as an application resource.
+            // An existing file path is loaded from disk. Any other string is treated as a relative
+            // URI, such as an application resource, and no string gives no image.
             if (File.Exists(value as string))
             {
                 FileStream imageStream = null;
@@ -51,7 +51,7 @@ namespace ImageButton.Controls
                     }
                 }
             }
-            else
+            else if (value is string)
             {
                 Uri uri = new Uri(value as string, UriKind.Relative);
                 image = new BitmapImage(uri);
