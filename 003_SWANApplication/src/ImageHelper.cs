@@ -595,7 +595,7 @@ namespace SWANApplication
                     {
                         throw new System.Exception();
                     }
-                    BitmapData b = srcBitmap.LockBits(new Rectangle(0, 0, width, height), ImageLockMode.WriteOnly, PixelFormat.Format32bppArgb);
+                    BitmapData b = srcBitmap.LockBits(new Rectangle(0, 0, width, height), ImageLockMode.ReadWrite, PixelFormat.Format32bppArgb);
                     BitmapData m = maskBitmap.LockBits(new Rectangle(0, 0, width, height), ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
                     byte* bPtr = (byte*)b.Scan0.ToPointer();
                     byte* mPtr = (byte*)m.Scan0.ToPointer();

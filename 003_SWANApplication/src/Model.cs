@@ -760,6 +760,10 @@ namespace SWANApplication
                                 //処理済みフラグを立てる
                                 photoResult.IsAppliedPostProcess = true;
                             }
+                            else
+                            {
+                                res = false;
+                            }
                         }
                         catch (Exception e)
                         {
@@ -828,6 +832,10 @@ namespace SWANApplication
 
                                 //処理済みフラグを立てる
                                 photoResult.IsAppliedPostProcess = true;
+                            }
+                            else
+                            {
+                                res = false;
                             }
                         }
                         catch (Exception e)

@@ -295,9 +295,9 @@ namespace SWANApplication
 
                         Matrix mtx = new Matrix();
                         double radian = Math.Atan2(pointB.Y - pointA.Y, pointB.X - pointA.X);
-                        // Rotating by the corner-to-corner angle turns distance along the line
-                        // into the X coordinate, so the points can be compared by X alone.
-                        mtx.RotateAt(radian * 180 / Math.PI, pointA.X, pointA.Y);
+                        // Rotating back by the corner-to-corner angle turns distance along the
+                        // line into the X coordinate, so the points can be compared by X alone.
+                        mtx.RotateAt(-radian * 180 / Math.PI, pointA.X, pointA.Y);
 
                         double lineOrdinate = mtx.Transform(point).X;
                         int matchIndex = -1;

@@ -289,7 +289,7 @@ namespace SWANApplication.Views
                     // A white canvas background makes the canvas hit-testable for the check that
                     // follows.
                     PART_OpenCloseCanvas.Background = Brushes.White;
-                    if (PART_OpenCloseCanvas.InputHitTest(e.GetPosition(PART_TimerSecAButton)) != null)
+                    if (PART_OpenCloseCanvas.InputHitTest(e.GetPosition(PART_OpenCloseCanvas)) != null)
                     {
                         PART_OpenCloseButton.Visibility = Visibility.Hidden;
                         PART_PhotoButton.Style = (Style)Resources["Style_PhotoButtonNormal"];

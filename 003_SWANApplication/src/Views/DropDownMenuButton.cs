@@ -21,7 +21,7 @@ namespace SWANApplication.Views
         /// closing by clicking elsewhere keeps the toggle in step.
         /// </summary>
         public bool isOpen_;
-        private bool isHandled_;
+        private ContextMenu handledMenu_;
 
         public DropDownMenuButton()
         {
@@ -63,12 +63,12 @@ namespace SWANApplication.Views
             if (DropDownContextMenu == null)
                 return;
 
-            // The Closed handler is attached once per button, on the first click with a menu set,
+            // The Closed handler is attached once per menu, on the first click with that menu set,
             // so repeated clicks do not stack handlers.
-            if (!isHandled_)
+            if (handledMenu_ != DropDownContextMenu)
             {
                 DropDownContextMenu.Closed += new RoutedEventHandler(ContextMenu_Closed);
-                isHandled_ = true;
+                handledMenu_ = DropDownContextMenu;
             }
     
             if (isOpen_)

@@ -547,8 +547,11 @@ namespace SWANApplication.Views
 				ProgressWindow.PART_ProgressBar.Value = (double)_e.ProgressPercentage;
 				ProgressWindow.PART_ProgressMessage.Text = _e.ProgressPercentage.ToString() + "% (" + pageCount + "/" + maxCount + ") 終了しました。";
 			};
+			// 保存キャンセルボタンのハンドラは保存が終わると外す
+			RoutedEventHandler onCancelClick = null;
 			worker.RunWorkerCompleted += (_sender, _e) =>
 			{
+				ProgressWindow.PART_Button.Click -= onCancelClick;
 				bool isApplyExit = false;
 				// The callback runs first so it can hide the progress window and set isApplyExit
 				// before closeType_ is decided.
@@ -583,7 +586,7 @@ namespace SWANApplication.Views
 			};
 
 			// 保存キャンセルボタンを押したら
-			ProgressWindow.PART_Button.Click += (_sender, _e) =>
+			onCancelClick = (_sender, _e) =>
 			{
 				ProgressWindow.PART_Button.IsEnabled = false;
 				ProgressWindow.PART_ProgressMessage.Text = "キャンセル中です。";
@@ -591,6 +594,7 @@ namespace SWANApplication.Views
 				// item, so the file currently being written still completes.
 				worker.CancelAsync();
 			};
+			ProgressWindow.PART_Button.Click += onCancelClick;
 			worker.RunWorkerAsync();
 		}
 		

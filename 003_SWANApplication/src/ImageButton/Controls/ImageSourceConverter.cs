@@ -44,6 +44,10 @@ namespace ImageButton.Controls
                 }
                 finally
                 {
+                    if (imageStream != null)
+                    {
+                        imageStream.Close();
+                    }
                     if (decoder != null)
                     {
                         // Only the first frame is used, so multi-frame images show frame 0.
